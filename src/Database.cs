@@ -17,7 +17,7 @@ public class Database : MonoBehaviour {
 	// Anzahl der Nutzer
 	private string anzahlUser = string.Empty;
 	
-	// flag, um bei den Callbacks zu wissen, was für Daten verschickt wurden
+	// flag, um bei den Callbacks zu wissen, was für Daten verschickt wurden; execute liest ihn beim Start der Anfrage
 	// flag = -2 => keine Auswertung, flag = -1 => Email, flag = 0/1 => Scores, flag = 2 => Score setzen, flag = 3 => Aktion, flag = 4 => Anzahl Nutzer
 	private int flag = -2;
 	
@@ -183,6 +183,8 @@ public class Database : MonoBehaviour {
 	
 	// Execute wird vom Script, das die Datenbank-Verbindung aufruft, ausgeführt. Kommuniziert mit dem WWW
 	public IEnumerator execute(WWW w){
+		// flag der eigenen Anfrage merken, bevor eine weitere Anfrage ihn überschreibt
+		int flag = this.flag;
 		// yield return ist wichtig, weil wir sonst die Daten des WWWs nicht erhalten
 		yield return w;
 		if(w.error==null){

@@ -81,9 +81,8 @@ public class GUIDeponie : MonoBehaviour {
 					GUI.Label(gesamtRect, "+"+result, gesamtStyle);
 				else
 				{
-					result = Mathf.Abs(result);
 					gesamtStyle.normal.textColor = Color.red;
-					GUI.Label(gesamtRect, "-"+result, gesamtStyle);
+					GUI.Label(gesamtRect, "-"+Mathf.Abs(result), gesamtStyle);
 				}
 		}		
 		// Aendert die Farbe des Hauptmenubuttons auf schwarz, wenn auf diesem die Maus draufliegt
