@@ -129,7 +129,7 @@ public static class Scenes
 		var schotter = Body("Schotter", 0, 0, true, 0.5f);
 		schotter.AddComponent<Schotter>();
 
-		var brecher = Sprite("Brecher", -2, 0.2f);
+		var brecher = Sprite("Brecher", -1, 1);
 		brecher.AddComponent<BoxCollider2D>().size = new Vector2(3, 3);
 		var collide = brecher.AddComponent<CollideBrecher>();
 		collide.plusDollar = Prefab(dollar);
