@@ -84,8 +84,11 @@ namespace UnityEngine
 					Step(c);
 			Drawn.Clear();
 			Send("OnGUI");
-			if (loading != null && loading.progress < 0.9f && (loading.progress = Math.Min(0.9f, loading.progress + 0.018f)) >= 0.9f)
-				pending = loading.level;
+			if (loading != null && loading.progress < 0.9f)
+			{
+				loading.progress = Math.Min(0.9f, loading.progress + 0.018f);
+				if (loading.progress >= 0.9f) pending = loading.level;
+			}
 			foreach (var g in doomed) Kill(g);
 			doomed.Clear();
 			StopRoutines();
