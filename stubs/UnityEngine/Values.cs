@@ -38,8 +38,8 @@ namespace UnityEngine
 	/// <summary>Kept plain: the GUI stores it and draws nothing.</summary>
 	public struct Matrix4x4
 	{
-		public Vector3 position, scale;
-		public Quaternion rotation;
+		internal Vector3 position, scale;
+		internal Quaternion rotation;
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => new Matrix4x4 { position = pos, rotation = q, scale = s };
 	}
 
