@@ -165,7 +165,7 @@ namespace UnityEngine
 
 		static bool Live(MonoBehaviour b) => !b.destroyed && b.gameObject != null && !b.gameObject.destroyed && b.gameObject.activeInHierarchy;
 
-		internal static IEnumerable<T> Live<T>() where T : Component =>
+		internal static List<T> Live<T>() where T : Component =>
 			scene.Where(g => g.activeInHierarchy && !doomed.Contains(g)).SelectMany(g => g.components.OfType<T>()).ToList();
 
 		static List<MonoBehaviour> Behaviours() => Live<MonoBehaviour>().Where(b => b.enabled).ToList();
@@ -230,7 +230,7 @@ namespace UnityEngine
 				b.velocity.y -= 9.81f * b.gravityScale * dt;
 				b.transform.position += new Vector3(b.velocity.x * dt, b.velocity.y * dt);
 			}
-			var boxes = Live<BoxCollider2D>().ToList();
+			var boxes = Live<BoxCollider2D>();
 			var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 			for (int i = 0; i < boxes.Count; i++)
 				for (int j = i + 1; j < boxes.Count; j++)
