@@ -205,6 +205,8 @@ public class GUISettings : MonoBehaviour {
 				}
 				//ENDE Vibration
 				
+				MainMenue.SetActive(true);
+				
 				//Playername speichern update auf db
 				if(spielerName.Length >= 3 && spielerName != PlayerPrefs.GetString("PlayerName"))
 				{
@@ -215,7 +217,7 @@ public class GUISettings : MonoBehaviour {
 					// saved either way.
 					if(Application.internetReachability != NetworkReachability.NotReachable)
 					{	
-						StartCoroutine(waitSetPlayerName());
+						MainMenue.GetComponent<GUIMainMenue>().StartCoroutine(waitSetPlayerName());
 					}
 				}
 				//ENDE udpate Playername
@@ -238,9 +240,8 @@ public class GUISettings : MonoBehaviour {
 				}
 				//ENDE Email Flag speichern
 				
-				MainMenue.SetActive(true);
-				// Deactivating this object also stops its coroutines, so the started uploads may
-				// not finish.
+				// Deactivating this object also stops its coroutines; the e-mail flag request is
+				// already sent, and the name upload runs on the main menu.
 				gameObject.SetActive(false);
 			}
 		}
@@ -361,6 +362,8 @@ public class GUISettings : MonoBehaviour {
 		// The back key repeats the back-button save path so both exits persist the same data.
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
+			MainMenue.SetActive(true);
+			
 			//Playername speichern update auf db
 			if(spielerName.Length >= 3 && spielerName != PlayerPrefs.GetString("PlayerName"))
 			{
@@ -369,7 +372,7 @@ public class GUISettings : MonoBehaviour {
 				
 				if(Application.internetReachability != NetworkReachability.NotReachable)
 				{	
-					StartCoroutine(waitSetPlayerName());
+					MainMenue.GetComponent<GUIMainMenue>().StartCoroutine(waitSetPlayerName());
 				}
 			}
 			//ENDE udpate Playername
@@ -392,16 +395,17 @@ public class GUISettings : MonoBehaviour {
 			}
 			//ENDE Email Flag speichern
 			
-			MainMenue.SetActive(true);
 			gameObject.SetActive(false);
 		}
 	}
 	
 	IEnumerator waitSetPlayerName()
 	{		
-		// The highscore owner is updated only after the user name upload has finished.
-		yield return StartCoroutine(db.execute(db.SetUsername()));
-		yield return StartCoroutine(db.execute(db.SetUserOfHighscore()));
+		// Runs on the main menu, which stays active when this screen closes; the highscore owner
+		// is updated only after the user name upload has finished.
+		GUIMainMenue menu = MainMenue.GetComponent<GUIMainMenue>();
+		yield return menu.StartCoroutine(db.execute(db.SetUsername()));
+		yield return menu.StartCoroutine(db.execute(db.SetUserOfHighscore()));
 	}
 	
 	IEnumerator emailFlag()

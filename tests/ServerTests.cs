@@ -42,6 +42,23 @@ public class ServerTests
 	}
 
 	[Fact]
+	public void NameChangedInSettingsOnlineRenamesTheHighscoreEntry()
+	{
+		using var server = new Server();
+		Play.Start("MainMenue", online: true);
+		PlayerPrefs.SetInt("FirstStart", 1);
+		PlayerPrefs.SetInt("AktionShown", 1);
+		PlayerPrefs.SetString("PlayerName", "Player7");
+		Play.Run(db.execute(db.SetScore(SystemInfo.deviceUniqueIdentifier, "Player7", 10)));
+		Play.Seconds(0.1f);
+		Play.Click(1200, 80);
+		Play.Click(600, 215);
+		Play.Type("ab");
+		Play.Click(100, 780);
+		Play.Until(() => { Play.Run(db.execute(db.GetScores())); return db.GetNameList().Contains("Player7ab"); });
+	}
+
+	[Fact]
 	public void HighscoreListsComeHighestFirstForTheMonthOrOverall()
 	{
 		using var server = new Server();
@@ -63,6 +80,8 @@ public class ServerTests
 		Play.Click(590, 170);
 		Play.Until(() => Play.Shows("Bob"));
 		Assert.Equal(new[] { "Bob", "500", "Anna", "300", "Month" }, Engine.Drawn.Select(d => d.text).SkipWhile(t => t != "Bob").Take(5));
+		Play.Click(400, 140);
+		Assert.True(Play.Shows("Bob"));
 		Play.Click(850, 140);
 		Play.Until(() => Play.Shows("Carl"));
 		Assert.Equal(new[] { "Carl", "900", "Bob", "500", "Anna", "300", "Month" }, Engine.Drawn.Select(d => d.text).SkipWhile(t => t != "Carl").Take(7));
