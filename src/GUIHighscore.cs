@@ -126,21 +126,20 @@ public class GUIHighscore : MonoBehaviour
 			StartCoroutine(wait());
 		}
 		
-		// Umschalter Month-Overall
-		if(lblMonatRect.Contains(Event.current.mousePosition) && Input.GetMouseButtonDown(0))
+		// Umschalter Month-Overall; a click on the mode already shown changes nothing
+		if(overall && lblMonatRect.Contains(Event.current.mousePosition) && Input.GetMouseButtonDown(0))
 		{
 			// Clearing the lists shows "Refreshing..." until the new query returns.
 			names = null;
 			scores = null;
-			// Taking the old value here makes the check below see a change and start a reload only
-			// when the mode actually switched.
+			// Taking the old value here makes the check below see the change and start a reload.
 			tempOverall = overall;
 			overall = false;
 			lblMonatStyle.normal.textColor = Color.black;
 			lblJahrStyle.normal.textColor = Color.grey;
 		}
 		
-		if(lblJahrtRect.Contains(Event.current.mousePosition) && Input.GetMouseButtonDown(0))
+		if(!overall && lblJahrtRect.Contains(Event.current.mousePosition) && Input.GetMouseButtonDown(0))
 		{
 			names = null;
 			scores = null;
@@ -240,11 +239,11 @@ public class GUIHighscore : MonoBehaviour
 			
 			// Twenty 30 px rows fit the 630 px view (minus the top offset); only extra rows extend
 			// it, and only when the count changes.
-			if(names.Count > 20 && lastUserCount != names.Count)
+			if(lastUserCount != names.Count)
 			{
 				lastUserCount = names.Count;
 				// Example: 25 entries at yRes 1 adds 5*30 = 150 px to the view height.
-				float diffHeight = (names.Count - 20) * (30 * yRes);
+				float diffHeight = Mathf.Max(0, names.Count - 20) * (30 * yRes);
 				scrollbarViewRect = new Rect(scrollbarViewRect.x, scrollbarViewRect.y, scrollbarViewRect.width, scrollViewRectHeight + diffHeight);
 			}
 		}

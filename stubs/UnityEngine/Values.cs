@@ -65,6 +65,7 @@ namespace UnityEngine
 	{
 		public static int RoundToInt(float f) => (int)Math.Round(f);
 		public static int Abs(int value) => Math.Abs(value);
+		public static int Max(int a, int b) => Math.Max(a, b);
 	}
 
 	public static class Random
