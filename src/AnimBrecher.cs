@@ -12,6 +12,8 @@ public class AnimBrecher : MonoBehaviour {
 	public bool stopAnim = true;
 	public GameObject minusInst, minus;
 	private float timer;
+	// Spielzeit der Animation, damit sie bei ihrem ersten Bild beginnt
+	private float animTime;
 	public enum Typ{Brecher, Bagger, LKW, LKW_Deponie}
 	public Typ typ;
 	private bool LKWWasPlayed;
@@ -48,7 +50,8 @@ public class AnimBrecher : MonoBehaviour {
 		int animStep = 0;
 			
 		// der aktuelle Schritt wird berechnet
-		animStep = (int) (Time.time * (this.idleTime));
+		animStep = (int) (animTime * (this.idleTime));
+		animTime += Time.deltaTime;
 		if(animationSprite.Count > 0){
 			animStep %= animationSprite.Count;
 			// die Textur wird auf den Sprite gesetzt

@@ -62,6 +62,8 @@ public class PlayTests
 		Assert.False(Play.Loaded("Deponie"));
 		Play.Seconds(0.2f);
 		Assert.True(Play.Loaded("Deponie"));
+		var lkw = Play.Find("LKW").GetComponent<AnimBrecher>();
+		Assert.Same(lkw.idleAnimation[0], ((SpriteRenderer)lkw.renderer).sprite);
 	}
 
 	[Fact]
