@@ -6,7 +6,7 @@ public class CollideBrecher : MonoBehaviour {
 	public GUIPunkte punkteScript;
 	public GameObject Schotter;
 	public GameObject InstSchotter;
-	private float yRes = Screen.height/800;
+	private float yRes = Screen.height/800f;
 
 	private void OnCollisionEnter2D(Collision2D col)
 	{

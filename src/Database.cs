@@ -104,7 +104,7 @@ public class Database : MonoBehaviour {
 		form.AddField("id", id);
 		form.AddField("name", benutzer);
 		form.AddField("score", score);
-		form.AddField("datum", string.Empty + DateTime.Now.Month + "/" + DateTime.Now.Year);
+		form.AddField("datum", DateTime.Now.Month.ToString("00") + "/" + DateTime.Now.Year);
 		form.AddField("flag", 2);
 		WWW w = new WWW ("http://crusher-company.example/RecyclingCrusher/BrecherHighscore.php", form);
 		return w;

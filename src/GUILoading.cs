@@ -29,12 +29,8 @@ public class GUILoading : MonoBehaviour
 	{
 		if(LoadingHelper.ao != null)
 		{
-			// Takes two digits after "0." from the progress text, e.g. "0.45" gives 45; shorter
-			// strings keep the last value, and 1 gives none.
-			if(LoadingHelper.ao.progress.ToString().Length >= 4)
-			{
-				s = LoadingHelper.ao.progress.ToString().Substring(2,2);
-			}
+			// Progress in whole percent, e.g. 0.45 gives 45 and 0.9 gives 90.
+			s = (LoadingHelper.ao.progress * 100).ToString("0");
 			int persent;
 			// A failed parse leaves persent at 0.
 			int.TryParse(s, out persent);

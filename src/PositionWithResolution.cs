@@ -15,6 +15,6 @@ public class PositionWithResolution : MonoBehaviour {
 		// about 1.11.
 		float correctX = x * YResolution / XResolution * Screen.width / Screen.height;
 		
-		transform.localPosition = new Vector3(correctX, transform.localPosition.y);
+		transform.localPosition = new Vector3(correctX, transform.localPosition.y, transform.localPosition.z);
 	}
 }

@@ -12,6 +12,6 @@ public class ScaleWithResolution : MonoBehaviour {
 		float x = transform.localScale.x;
 		float correctX = x * YResolution / XResolution * Screen.width / Screen.height;
 		
-		transform.localScale = new Vector3(correctX, transform.localScale.y);
+		transform.localScale = new Vector3(correctX, transform.localScale.y, transform.localScale.z);
 	}
 }
