@@ -29,7 +29,7 @@ public class Database : MonoBehaviour {
 		flag = -2;
 		WWWForm form = new WWWForm();
 		// SystemInfo.deviceUniqueIdentifier eindeutige Geräte-ID, die von Unity festgelegt wird
-		form.AddField("id", SystemInfo.deviceUniqueIdentifier.ToString());
+		form.AddField("id", SystemInfo.deviceUniqueIdentifier);
 		// Name des Benutzers
 		form.AddField("benutzer", PlayerPrefs.GetString("PlayerName"));
 		// Email des Benutzers
@@ -47,7 +47,7 @@ public class Database : MonoBehaviour {
 	public WWW SetUsername(){
 		flag = -2;
 		WWWForm form = new WWWForm();
-		form.AddField("id", SystemInfo.deviceUniqueIdentifier.ToString());
+		form.AddField("id", SystemInfo.deviceUniqueIdentifier);
 		form.AddField("benutzer", PlayerPrefs.GetString("PlayerName"));
 		form.AddField("email", string.Empty);
 		form.AddField("getEmail", PlayerPrefs.GetInt("ReceiveEmail"));
@@ -60,7 +60,7 @@ public class Database : MonoBehaviour {
 	public WWW GetUserCount(){
 		flag = 4;
 		WWWForm form = new WWWForm();
-		form.AddField("id", SystemInfo.deviceUniqueIdentifier.ToString());
+		form.AddField("id", SystemInfo.deviceUniqueIdentifier);
 		form.AddField("benutzer", string.Empty);
 		form.AddField("email", string.Empty);
 		form.AddField("getEmail", PlayerPrefs.GetInt("ReceiveEmail"));
@@ -73,7 +73,7 @@ public class Database : MonoBehaviour {
 	public WWW SetEmail(){
 		flag = -1;
 		WWWForm form = new WWWForm();
-		form.AddField("id", SystemInfo.deviceUniqueIdentifier.ToString());
+		form.AddField("id", SystemInfo.deviceUniqueIdentifier);
 		form.AddField("benutzer", PlayerPrefs.GetString("PlayerName"));
 		form.AddField("email", PlayerPrefs.GetString("PlayerEmail"));
 		form.AddField("getEmail", PlayerPrefs.GetInt("ReceiveEmail"));
@@ -87,7 +87,7 @@ public class Database : MonoBehaviour {
 	public WWW SetEmailFlag(){
 		flag = -2;
 		WWWForm form = new WWWForm();
-		form.AddField("id", SystemInfo.deviceUniqueIdentifier.ToString());
+		form.AddField("id", SystemInfo.deviceUniqueIdentifier);
 		form.AddField("benutzer", PlayerPrefs.GetString("PlayerName"));
 		form.AddField("email", PlayerPrefs.GetString("PlayerEmail"));
 		form.AddField("getEmail", PlayerPrefs.GetInt("ReceiveEmail"));
@@ -114,7 +114,7 @@ public class Database : MonoBehaviour {
 	public WWW SetUserOfHighscore(){
 		flag = 2;
 		WWWForm form = new WWWForm();
-		form.AddField("id", SystemInfo.deviceUniqueIdentifier.ToString());
+		form.AddField("id", SystemInfo.deviceUniqueIdentifier);
 		form.AddField("name", PlayerPrefs.GetString("PlayerName"));
 		form.AddField("score", string.Empty);
 		form.AddField("datum", string.Empty);

@@ -151,6 +151,6 @@ public class GUIDeponie : MonoBehaviour {
 	//Datenbankaufruf, um den Highscore zu speichern
 	private IEnumerator wait()
 	{
-		yield return StartCoroutine(db.execute(db.SetScore(SystemInfo.deviceUniqueIdentifier.ToString(), PlayerPrefs.GetString("PlayerName"), result)));
+		yield return StartCoroutine(db.execute(db.SetScore(SystemInfo.deviceUniqueIdentifier, PlayerPrefs.GetString("PlayerName"), result)));
 	}
 }

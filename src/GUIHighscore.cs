@@ -21,8 +21,8 @@ public class GUIHighscore : MonoBehaviour
 	/// Factors scale a 1280x800 layout to the actual screen; they are read once when the component
 	/// is created, so a later resolution change is not picked up.
 	/// </summary>
-	private float	xRes = (float)Screen.width / 1280f;
-	private float	yRes = (float)Screen.height / 800f;
+	private float	xRes = Screen.width / 1280f;
+	private float	yRes = Screen.height / 800f;
 	private float	scrollViewRectHeight;
 	
 	private Rect 		btnZurueckRect;

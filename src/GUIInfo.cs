@@ -13,8 +13,8 @@ public class GUIInfo : MonoBehaviour
 	private Rect		lblTextRect;
 	private GUIStyle	lblTextStyle;
 	
-	private float		xRes = (float)Screen.width / 1280f;
-	private float		yRes = (float)Screen.height / 800f;
+	private float		xRes = Screen.width / 1280f;
+	private float		yRes = Screen.height / 800f;
 	
 	private Rect		lblUeberschriftRect;
 	private GUIStyle	lblUeberschriftStyle;

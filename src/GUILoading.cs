@@ -6,7 +6,7 @@ public class GUILoading : MonoBehaviour
 	private Rect		r;
 	
 	private string		s = string.Empty;
-	private float		xRes = (float)Screen.width / 1280f;
+	private float		xRes = Screen.width / 1280f;
 	
 	void Start()
 	{

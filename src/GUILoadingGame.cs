@@ -5,8 +5,8 @@ public class GUILoadingGame : MonoBehaviour
 	private GUIStyle	g;
 	private Rect			r;
 	
-	private float			xRes = (float)Screen.width / 1280f;
-	private float			yRes = (float)Screen.height / 800f;
+	private float			xRes = Screen.width / 1280f;
+	private float			yRes = Screen.height / 800f;
 	
 	void Start()
 	{

@@ -41,8 +41,8 @@ public class GUIMainMenue : MonoBehaviour
 	
 	private Database	db;
 	
-	private float		xRes = (float)Screen.width / 1280f;
-	private float		yRes = (float)Screen.height / 800f;
+	private float		xRes = Screen.width / 1280f;
+	private float		yRes = Screen.height / 800f;
 	
 	void Awake()
 	{
@@ -278,6 +278,6 @@ public class GUIMainMenue : MonoBehaviour
 	{
 		// Uploads the stored highscore keyed by the device identifier together with the stored
 		// player name.
-		yield return StartCoroutine(db.execute(db.SetScore(SystemInfo.deviceUniqueIdentifier.ToString(), PlayerPrefs.GetString("PlayerName"), PlayerPrefs.GetInt("Highscore"))));	
+		yield return StartCoroutine(db.execute(db.SetScore(SystemInfo.deviceUniqueIdentifier, PlayerPrefs.GetString("PlayerName"), PlayerPrefs.GetInt("Highscore"))));	
 	}
 }

@@ -8,8 +8,8 @@ public class GUIPunkte : MonoBehaviour
 	private GUIStyle	gS;
 	private bool		timeOver;
 	
-	private float		xRes = (float)Screen.width / 1280f;
-	private float		yRes = (float)Screen.height / 800f;
+	private float		xRes = Screen.width / 1280f;
+	private float		yRes = Screen.height / 800f;
 	
 	void Awake()
 	{

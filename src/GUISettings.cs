@@ -18,8 +18,8 @@ public class GUISettings : MonoBehaviour {
 	/// Scale factors against a 1280x800 reference layout; every rect below is given in reference
 	/// pixels and multiplied by these.
 	/// </summary>
-	private float xRes = (float)Screen.width / 1280f;
-	private float yRes = (float)Screen.height / 800f;
+	private float xRes = Screen.width / 1280f;
+	private float yRes = Screen.height / 800f;
 	
 	private Rect btnZurueckRect;
 	private GUIStyle btnZurueckStyle;

@@ -10,8 +10,8 @@ public class GUITimer : MonoBehaviour {
 	private GUIPunkte p;
 	private string t = string.Empty;
 	
-	private float xRes = (float)Screen.width / 1280f;
-	private float yRes = (float)Screen.height / 800f;
+	private float xRes = Screen.width / 1280f;
+	private float yRes = Screen.height / 800f;
 	
 	private Rect rect;
 	private GUIStyle style;

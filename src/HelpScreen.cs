@@ -9,8 +9,8 @@ public class HelpScreen : MonoBehaviour {
 	public InputControl inputScr;
 	public GameObject ScoreManager;
 	
-	private float xRes = (float)Screen.width / 1280f; 
-	private float yRes = (float)Screen.height / 800f;
+	private float xRes = Screen.width / 1280f; 
+	private float yRes = Screen.height / 800f;
 	
 	private float timer = 4.0f;
 	
