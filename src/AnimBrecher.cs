@@ -47,10 +47,8 @@ public class AnimBrecher : MonoBehaviour {
 		
 	// Diese Methode spielt eine Animation ab
 	private void SetTexture(List<Sprite> animationSprite){
-		int animStep = 0;
-			
 		// der aktuelle Schritt wird berechnet
-		animStep = (int) (animTime * (this.idleTime));
+		int animStep = (int) (animTime * idleTime);
 		animTime += Time.deltaTime;
 		if(animationSprite.Count > 0){
 			animStep %= animationSprite.Count;
