@@ -243,7 +243,7 @@ public class GUIHighscore : MonoBehaviour
 			{
 				lastUserCount = names.Count;
 				// Example: 25 entries at yRes 1 adds 5*30 = 150 px to the view height.
-				float diffHeight = Mathf.Max(0, names.Count - 20) * (30 * yRes);
+				float diffHeight = Mathf.Max(0, names.Count - 20) * lblNameRect.height;
 				scrollbarViewRect = new Rect(scrollbarViewRect.x, scrollbarViewRect.y, scrollbarViewRect.width, scrollViewRectHeight + diffHeight);
 			}
 		}
