@@ -21,7 +21,7 @@ public class GUIDeponie : MonoBehaviour {
 	private GUIStyle hauptmenuStyle;
 	
 	// Instanz des Punktemanagers, um die Scores aus dem GUIPunkte-Script auszulesen
-	private GUIPunkte p;
+	private GUIPunkte punkteScript;
 	
 	// Resultat für den Score
 	private int result;
@@ -37,7 +37,7 @@ public class GUIDeponie : MonoBehaviour {
 	{
 		// Wenn der ScoreManager vorhanden ist, wird der GUIPunkte-Component ausgelesen
 		if(GameObject.FindGameObjectWithTag("ScoreManager"))
-			p = GameObject.FindGameObjectWithTag("ScoreManager").GetComponent<GUIPunkte>();
+			punkteScript = GameObject.FindGameObjectWithTag("ScoreManager").GetComponent<GUIPunkte>();
 		
 		// Laden der Datenbank
 		db = new Database();
@@ -72,11 +72,11 @@ public class GUIDeponie : MonoBehaviour {
 	
 	private void OnGUI()
 	{
-		if(p!=null){
+		if(punkteScript!=null){
 				// Anzeige der Minus-, Plus- und Gesamtpunkte
-				GUI.Label(minusRect, "-"+p.getNegativPunkte(), minusStyle);
-				GUI.Label(plusRect, "+"+p.getPunkte(), plusStyle);
-				result = p.getPunkte() - p.getNegativPunkte();
+				GUI.Label(minusRect, "-"+punkteScript.getNegativPunkte(), minusStyle);
+				GUI.Label(plusRect, "+"+punkteScript.getPunkte(), plusStyle);
+				result = punkteScript.getPunkte() - punkteScript.getNegativPunkte();
 				if(result >= 0)
 					GUI.Label(gesamtRect, "+"+result, gesamtStyle);
 				else

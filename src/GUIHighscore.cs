@@ -43,7 +43,7 @@ public class GUIHighscore : MonoBehaviour
 	private GUIStyle	lblMonatStyle;
 	public Font			lblMonatFont;
 	
-	private Rect		lblJahrtRect;
+	private Rect		lblJahrRect;
 	private GUIStyle	lblJahrStyle;
 	
 	private Rect		lblRefreshRect;
@@ -93,7 +93,7 @@ public class GUIHighscore : MonoBehaviour
 		if(Screen.width < 1280)
 			lblMonatStyle.fontSize = 55 - (55 - Mathf.RoundToInt(55*xRes));
 		
-		lblJahrtRect = new Rect(770 * xRes, 120 * yRes, 165 * xRes, 45 * yRes);
+		lblJahrRect = new Rect(770 * xRes, 120 * yRes, 165 * xRes, 45 * yRes);
 		lblJahrStyle = new GUIStyle(lblMonatStyle);
 		lblJahrStyle.normal.textColor = Color.grey;
 		
@@ -139,7 +139,7 @@ public class GUIHighscore : MonoBehaviour
 			lblJahrStyle.normal.textColor = Color.grey;
 		}
 		
-		if(!overall && lblJahrtRect.Contains(Event.current.mousePosition) && Input.GetMouseButtonDown(0))
+		if(!overall && lblJahrRect.Contains(Event.current.mousePosition) && Input.GetMouseButtonDown(0))
 		{
 			names = null;
 			scores = null;
@@ -173,7 +173,7 @@ public class GUIHighscore : MonoBehaviour
 			GUI.Label(lblRefreshRect, "Keine Internetverbindung!", lblRefreshStyle);
 		
 		GUI.Label(lblMonatRect, "Month", lblMonatStyle);
-		GUI.Label(lblJahrtRect, "Overall", lblJahrStyle);
+		GUI.Label(lblJahrRect, "Overall", lblJahrStyle);
 		
 		if(btnZurueckRect.Contains(Event.current.mousePosition))
 		{

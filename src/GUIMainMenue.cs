@@ -37,7 +37,7 @@ public class GUIMainMenue : MonoBehaviour
 	
 	private Color		textCol = new Color(0.34f, 0.26f, 0.21f, 1f);
 	
-	private Matrix4x4	m;
+	private Matrix4x4	defaultMatrix;
 	
 	private Database	db;
 	
@@ -71,7 +71,7 @@ public class GUIMainMenue : MonoBehaviour
 		mainCamera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
 		
 		// Untransformed GUI matrix kept to restore after each rotated label.
-		m = GUI.matrix;
+		defaultMatrix = GUI.matrix;
 		
 		startRect = new Rect(45 * xRes, 290 * yRes, 400 * xRes, 150 * yRes);
 
@@ -164,7 +164,7 @@ public class GUIMainMenue : MonoBehaviour
 			styleStart.normal.textColor = textCol;
 				
 		// Score
-		GUI.matrix = m;
+		GUI.matrix = defaultMatrix;
 		
 		GUI.matrix = Matrix4x4.TRS(new Vector3(scoreRect.x, scoreRect.y), Quaternion.AngleAxis(scoreAxis, Vector3.forward), new Vector3(1,1,1));
 		GUI.Label(scoreRect, "Highscore", styleScore);
@@ -194,7 +194,7 @@ public class GUIMainMenue : MonoBehaviour
 			styleScore.normal.textColor = textCol;
 				
 		// Info
-		GUI.matrix = m;
+		GUI.matrix = defaultMatrix;
 		
 		GUI.matrix = Matrix4x4.TRS(new Vector3(infoRect.x, infoRect.y), Quaternion.AngleAxis(infoAxis, Vector3.forward), new Vector3(1,1,1));
 		GUI.Label(infoRect, "Info", styleInfo);
@@ -225,7 +225,7 @@ public class GUIMainMenue : MonoBehaviour
 			styleInfo.normal.textColor = textCol;
 		
 		// Settings and Bewerten are drawn unrotated.
-		GUI.matrix = m;
+		GUI.matrix = defaultMatrix;
 				
 		GUI.Label(txtSettingRect, "Settings", txtSettingStyle);
 		

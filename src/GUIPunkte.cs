@@ -5,7 +5,7 @@ public class GUIPunkte : MonoBehaviour
 	private int 		punkte;
 	private int 		negativPunkte;
 	private Rect		rect;
-	private GUIStyle	gS;
+	private GUIStyle	style;
 	private bool		timeOver;
 	
 	private float		xRes = Screen.width / 1280f;
@@ -17,18 +17,18 @@ public class GUIPunkte : MonoBehaviour
 		DontDestroyOnLoad(this.gameObject);
 		
 		rect = new Rect(575 *xRes, 20 * yRes, 130 * xRes, 25 * yRes);
-		gS = new GUIStyle();
-		gS.normal.textColor = Color.black;
-		gS.fontSize = 20;
-		gS.fontStyle = FontStyle.Bold;
+		style = new GUIStyle();
+		style.normal.textColor = Color.black;
+		style.fontSize = 20;
+		style.fontStyle = FontStyle.Bold;
 		if(Screen.width < 1280)
-			gS.fontSize = 20 - (20 - Mathf.RoundToInt(20*xRes));
+			style.fontSize = 20 - (20 - Mathf.RoundToInt(20*xRes));
 	}
 	
 	void OnGUI()
 	{
 		if(!timeOver)
-			GUI.Label(rect, "Punkte: " + punkte, gS);
+			GUI.Label(rect, "Punkte: " + punkte, style);
 	}
 	
 	/// <summary>

@@ -7,8 +7,8 @@ public class GUITimer : MonoBehaviour {
 		
 	public float timer = 45.0f;
 	
-	private GUIPunkte p;
-	private string t = string.Empty;
+	private GUIPunkte punkteScript;
+	private string timeText = string.Empty;
 	
 	private float xRes = Screen.width / 1280f;
 	private float yRes = Screen.height / 800f;
@@ -18,7 +18,7 @@ public class GUITimer : MonoBehaviour {
 	
 	void Awake()
 	{
-		p = GameObject.FindGameObjectWithTag("ScoreManager").GetComponent<GUIPunkte>();
+		punkteScript = GameObject.FindGameObjectWithTag("ScoreManager").GetComponent<GUIPunkte>();
 		
 		rect = new Rect(1180 * xRes, 20 * yRes, 80 * xRes, 25 * yRes);
 		
@@ -37,7 +37,7 @@ public class GUITimer : MonoBehaviour {
 	{
 		if(timer > 0)
 		{
-			GUI.Label(rect, "Zeit: " + t, style);
+			GUI.Label(rect, "Zeit: " + timeText, style);
 		}
 	}
 	
@@ -54,7 +54,7 @@ public class GUITimer : MonoBehaviour {
 			startOfDecimal = timerText.Length;
 		}
 		
-		t = timerText.Substring(0, startOfDecimal);
+		timeText = timerText.Substring(0, startOfDecimal);
 		
 		// Disabling the component stops further FixedUpdate calls so the time-over handling runs
 		// once.
@@ -62,7 +62,7 @@ public class GUITimer : MonoBehaviour {
 		{
 			enabled = false;
 			
-			p.SetTimeOver();
+			punkteScript.SetTimeOver();
 			
 			Application.LoadLevel("Loading2");
 		}

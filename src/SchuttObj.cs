@@ -7,11 +7,11 @@ public class SchuttObj : MonoBehaviour {
 
 	public float scaleFactor = 0.004f;
 	
-	private GUIPunkte p;
+	private GUIPunkte punkteScript;
 		
 	// Use this for initialization
 	void Start () {
-		p = GameObject.FindGameObjectWithTag("ScoreManager").GetComponent<GUIPunkte>();
+		punkteScript = GameObject.FindGameObjectWithTag("ScoreManager").GetComponent<GUIPunkte>();
 	}
 	
 	void FixedUpdate()
@@ -30,7 +30,7 @@ public class SchuttObj : MonoBehaviour {
 		// Leaving the view counts as a miss; pieces destroyed by the heap never reach this check.
 		if(!renderer.isVisible)
 		{
-			p.setNegativPunkte();
+			punkteScript.setNegativPunkte();
 			Destroy(gameObject);
 		}
 	}
